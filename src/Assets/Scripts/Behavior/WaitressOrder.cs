@@ -1,0 +1,10 @@
+using UnityEngine;
+using data;
+using DG.Tweening;
+
+namespace Behavior
+{
+	public class WaitressOrder  : Waitress
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Behavior
+{
+    public class Effect:Behavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Behavior
+{
+    public class StandUp : UnitMoveAction
+    {
+
+    }
+}
