@@ -229,7 +229,7 @@ public class SpriteFactory : System.IDisposable{
 	}
 
 	//スクロールする機能の作成
-	public UnityEngine.UI.ScrollRect CreateScrollRect(Vector2 size, RectTransform child, bool hor, bool ver, GameObject gameObject = null) {
+	public UnityEngine.UI.ScrollRect CreateScrollRect(Vector2 size, RectTransform child, bool hor = false, bool ver = true, GameObject gameObject = null) {
 		
 		gameObject = CreateGameObject(gameObject);
 		CreateMask (size, gameObject);

@@ -24,6 +24,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return o is Object ob ? this == ob : (o is null && destroyed); }
         public override int GetHashCode() { return base.GetHashCode(); }
+        public int GetInstanceID() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj, float t = 0f)

@@ -126,9 +126,9 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (var c in go.components.ToArray()) DestroyNow(c);
+                foreach (var c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 go.transform.SetParent(null, false);
-                go.destroyed = true;
+                go.destroyed = go.transform.destroyed = true;
                 objects.Remove(go);
             }
             else if (obj is Transform t) DestroyNow(t.gameObject);

@@ -23,7 +23,7 @@ namespace Behavior
 			}
 		}
 
-		protected Customer GetCustomer(int index){
+		protected data.Customer GetCustomer(int index){
 			return GetCustomerBase(index).chrdata;
 		}
 

@@ -212,7 +212,7 @@ public class GameCaffe : GameScene {
 
 	protected ChrID GetNextTippy(int i){
 		if(AC.House.TippyCount[i] > 0){
-			return ChrID.TIPPY_CACO + i;
+			return ChrID.TIPPY1 + i;
 		}
 		return ChrID.EMPTY;
 	}

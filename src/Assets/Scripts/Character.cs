@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using DG.Tweening;
 using data;
 using System.Collections.Generic;
 

@@ -23,7 +23,7 @@ namespace Behavior
         private callback donecallback;
         protected bool isDone;
 
-        public static GameObject Add(GameObject obj, UNITBEHAVIOR be, callback func, params object[] args)
+        public static GameObject Add(GameObject obj, UNITBEHAVIOR be, callback func = null, params object[] args)
         {
             if (obj == null)
             {
@@ -35,7 +35,7 @@ namespace Behavior
             return obj;
         }
 
-        public static GameObject CreateComponent<T>(GameObject obj, callback func, params object[] args) where T : Behavior
+        public static GameObject CreateComponent<T>(GameObject obj, callback func = null, params object[] args) where T : Behavior
         {
             if (obj == null)
             {

@@ -36,7 +36,7 @@ namespace Behavior
         /// <summary>
         /// すべてのテクスチャのαを指定。
         /// </summary>
-        public static void SetAlphaAll(GameObject g, float a, float time)
+        public static void SetAlphaAll(GameObject g, float a, float time = 0)
         {
             iTween.ColorTo(g, iTween.Hash("a", a, "time", time));
         }

@@ -32,7 +32,7 @@ public class AdvLine : MonoBehaviour {
 		}
 
 		{
-			GameObject g = AC.spritefactory.CreateCanvasText(new Vector2(720,80),message, 32);
+			GameObject g = AC.spritefactory.CreateCanvasText(new Vector2(720,80),message, 32, Color.white);
 			g.GetComponent<Text>().fontStyle = FontStyle.Bold;
 			g.transform.SetParent (transform);
 			g.transform.localPosition = Vector2.zero;

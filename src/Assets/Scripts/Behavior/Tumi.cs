@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine.UI;
 using data;
 
@@ -108,7 +107,7 @@ namespace Behavior
 					{
 						if ( chrdata.anger != 0 )
 						{
-							(i.data as Customer ).RecoverAngerCount( chrdata.anger * data.Tumidata.adddeatheff() );
+							(i.data as data.Customer ).RecoverAngerCount( chrdata.anger * data.Tumidata.adddeatheff() );
 							i.data.condition = data.Chrdata.Condition.HEAL;
 							f = true;
 						}

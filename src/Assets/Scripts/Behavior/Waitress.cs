@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using data;
-using DG.Tweening;
 
 
 namespace Behavior
@@ -147,7 +146,7 @@ namespace Behavior
 				if ( !(orderlist[0] is Order) )
 					return 0;
 
-				Customer c = (orderlist[0] as Order).customerdata as Customer;
+				data.Customer c = (orderlist[0] as Order).customerdata as data.Customer;
 				if ( c == null || c.hp > 0 )
 					return 0;
 					

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using data;
-using DG.Tweening;
 
 namespace Behavior
 {
@@ -49,7 +48,7 @@ namespace Behavior
 				Coffee coffee = Coffee.Create( order.customerdata.seatIndex , order.customerdata.isLate , pantl ,caketl );
 				coffee.transform.SetParent( (Transform)AC.gamecaffe.layer1 );
 				coffee.transform.localPosition = GameMap.ChipToScreenPoint( AC.tablemanager.coffeepos + new Vector3( 0 , -2f ) );
-				order.customergroup.RecieveOrder( new Order(coffee.isLate ? SkillTypes.LATECOFFEE : SkillTypes.CARRYITEM , order.customerbase , coffee ) );
+				order.customergroup.RecieveOrder( new Order(coffee.isLate ? SkillTypes.LATE : SkillTypes.CARRYITEM , order.customerbase , coffee ) );
 			}
 			yield return null;
 		}

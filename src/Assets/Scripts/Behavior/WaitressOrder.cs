@@ -1,6 +1,5 @@
 using UnityEngine;
 using data;
-using DG.Tweening;
 
 namespace Behavior
 {

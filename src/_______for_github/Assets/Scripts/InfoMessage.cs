@@ -53,7 +53,7 @@ public class InfoMessage : Button
         }
     }
 
-    virtual protected void Initialize(MessageType tp, string caption, string explain, UnityEngine.Events.UnityAction call)
+    virtual protected void Initialize(MessageType tp, string caption, string explain, UnityEngine.Events.UnityAction call = null)
     {
         caller = call;
 

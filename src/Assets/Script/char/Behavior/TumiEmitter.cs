@@ -34,11 +34,11 @@ namespace Behavior{
 
 
         	while( true){
-            	GameObject g = CreateComponent<MoveTumi>(null, UnityEngine.Random.Range(0,4), 0.75f );
+            	GameObject g = CreateComponent<MoveTumi>(null, null, UnityEngine.Random.Range(0,4), 0.75f );
             	g.transform.SetParent( transform);
             	g.transform.localPosition = box.transform.localPosition;
 
-				MusicMaster.musicmaster.SE(SE.PAN03);
+				MusicMaster.musicmaster.SE((int)SE.PAN03);
 
             	yield return new WaitForSeconds(UnityEngine.Random.Range(0.3f,4));
         	}
