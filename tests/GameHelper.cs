@@ -23,6 +23,7 @@ static class Game
         AudioSource.silent = true;
         Player.Reset();
         Debug.errors.Clear();
+        UnityEngine.Random.InitState(1);
         levels.Clear();
         Player.onLevelLoaded = levels.Add;
         Gamedata.Initialize();

@@ -104,12 +104,12 @@ namespace UnityEngine
                     if (g.enabled && Label(g) != null) yield return (g, Label(g));
         }
 
-        /// <summary>Presses the N-th active Button showing the label (a Text in it, or its Image's sprite name).</summary>
+        /// <summary>Presses the N-th active Button showing the label: a Text whose nearest Button it is, or its Image's sprite name.</summary>
         public static bool Click(string label, int n = 1)
         {
-            var button = Hierarchy().SelectMany(go => go.GetComponents<Button>())
-                .Where(b => b.enabled && (Label(b.image ?? b.GetComponent<Image>()) == label || b.GetComponentsInChildren<Text>().Any(t => t.text == label)))
-                .Skip(n - 1).FirstOrDefault();
+            var button = Shown().Where(s => s.label == label)
+                .Select(s => s.graphic is Text ? s.graphic.GetComponentInParent<Button>() : s.graphic.GetComponent<Button>())
+                .Where(b => b != null).Distinct().Skip(n - 1).FirstOrDefault();
             if (button == null) { Console.WriteLine("no button " + label); return false; }
             if (!button.Press()) { Console.WriteLine("disabled " + label); return false; }
             return true;
