@@ -92,6 +92,9 @@ public class CafeTests
         Assert.True(Game.Until(() => Game.Shows("TR02"), 30));
         Game.Do("wait 1", "click TR02");
         Assert.True(Game.Until(() => AC.House.TippyCount[1] == 0, 5));
+        Game.Do("wait 2", "click TR02");
+        Assert.True(Game.Until(() => !Game.Shows("TR02"), 3));
+        Assert.Empty(Debug.errors);
     }
 
     [Fact]

@@ -13,6 +13,11 @@ static class Game
     public static readonly List<string> levels = new List<string>();
     static readonly string saves = Path.Combine(Path.GetTempPath(), "rabbithouse-tests-" + Environment.ProcessId);
 
+    static Game()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (Directory.Exists(saves)) Directory.Delete(saves, true); };
+    }
+
     /// <summary>A new save (nothing on disk), then the level as the player starts it.</summary>
     public static void Start(string level, Action<data.Housedata> setup = null)
     {

@@ -32,7 +32,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             Player.QueueDestroy(obj, Time.time + t);
         }
-        public static void DestroyImmediate(Object obj) { Player.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -50,7 +49,6 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             return copy;
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
@@ -274,14 +272,11 @@ namespace UnityEngine
         {
             foreach (var co in coroutines.Where(c => c.methodName == methodName).ToArray()) { co.done = true; coroutines.Remove(co); }
         }
-        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
         public void StopAllCoroutines()
         {
             foreach (var co in coroutines) co.done = true;
             coroutines.Clear();
         }
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-        IEnumerator InvokeLater(string methodName, float time) { yield return new WaitForSeconds(time); Player.Message(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

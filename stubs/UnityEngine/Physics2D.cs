@@ -8,7 +8,6 @@ namespace UnityEngine
     public class PhysicsMaterial2D : Object
     {
         public float friction = 0.4f;
-        public float bounciness;
     }
 
     public class Rigidbody2D : Component
@@ -16,7 +15,6 @@ namespace UnityEngine
         public float mass = 1f;
         public float gravityScale = 1f;
         public Vector2 velocity;
-        public bool isKinematic;
         /// <summary>A force acts for one physics step of 0.02 s.</summary>
         public void AddForce(Vector2 force) { velocity += force * (0.02f / mass); }
     }
@@ -32,9 +30,8 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public Vector2 center;
-        public Vector2 offset { get { return center; } set { center = value; } }
         internal override Rect Bounds(Vector2 at)
         {
             var s = transform.lossyScale;
@@ -64,7 +61,6 @@ namespace UnityEngine
                 .Select(c => c.Bounds(c.transform.position)).ToArray();
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                if (body.isKinematic) continue;
                 var col = body.GetComponent<Collider2D>();
                 body.velocity += gravity * body.gravityScale * dt;
                 Vector2 pos = body.transform.position;

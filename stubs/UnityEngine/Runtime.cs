@@ -11,15 +11,14 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
+            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale; time += deltaTime; frameCount++;
         }
-        internal static void Reset() { time = 0; unscaledTime = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; }
+        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; }
     }
 
     public static class Application
@@ -28,7 +27,6 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RabbitHouse");
         public static void LoadLevel(string name) { Player.RequestLevel(name); }
         public static void Quit() { Player.quit = true; }
-        public static string loadedLevelName { get { return Player.loadedLevel; } }
     }
 
     public static class Resources
@@ -63,13 +61,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f, uint extrude = 0, SpriteMeshType meshType = SpriteMeshType.Tight, Vector4 border = default(Vector4))
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            return new Sprite { rect = rect };
         }
     }
 
@@ -92,10 +87,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
         public static bool silent;
-        public void Play() { isPlaying = true; if (!silent) Console.WriteLine("[bgm] " + (clip == null ? "none" : clip.name)); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { if (!silent) Console.WriteLine("[bgm] " + (clip == null ? "none" : clip.name)); }
+        public void Stop() { }
         public void PlayOneShot(AudioClip c) { if (!silent) Console.WriteLine("[se] " + (c == null ? "none" : c.name)); }
     }
 
@@ -104,7 +98,6 @@ namespace UnityEngine
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
         /// <summary>A 1280×768 screen at 100 pixels a unit, centred on the world's origin.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3((p.x - Screen.width / 2) / 100f, (p.y - Screen.height / 2) / 100f, 0); }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x * 100f + Screen.width / 2, p.y * 100f + Screen.height / 2, 0); }
     }
 
     public static class Screen
@@ -116,12 +109,11 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        static bool mouse, mouseDown, mouseUp, pressed, released;
+        static bool mouse, mouseDown, pressed, released;
         public static Vector3 mousePosition;
         public static bool GetKey(KeyCode k) { return keys.Contains(k); }
         public static bool GetMouseButton(int b) { return b == 0 && mouse; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int b) { return b == 0 && mouseUp; }
 
         public static void SetKey(KeyCode k, bool down) { if (down) keys.Add(k); else keys.Remove(k); }
         public static void Press() { pressed = true; }
@@ -129,9 +121,9 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             if (pressed) { mouse = true; mouseDown = true; pressed = false; }
-            if (released) { mouse = false; mouseUp = true; released = false; }
+            if (released) { mouse = false; released = false; }
         }
-        internal static void EndFrame() { mouseDown = false; mouseUp = false; }
-        internal static void Reset() { keys.Clear(); mouse = mouseDown = mouseUp = pressed = released = false; mousePosition = Vector3.zero; }
+        internal static void EndFrame() { mouseDown = false; }
+        internal static void Reset() { keys.Clear(); mouse = mouseDown = pressed = released = false; mousePosition = Vector3.zero; }
     }
 }

@@ -68,12 +68,8 @@ namespace UnityEngine
             get { return _parent is null ? localEulerAngles : _parent.eulerAngles + localEulerAngles; }
             set { localEulerAngles = _parent is null ? value : value - _parent.eulerAngles; }
         }
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
         public Vector3 lossyScale { get { var s = _parent is null ? Vector3.one : _parent.lossyScale; return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z); } }
 
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Rotate(Vector3 euler) { localEulerAngles += euler; }
 
         // children are listed first, so moving them during the loop is safe
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -85,7 +81,6 @@ namespace UnityEngine
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin, offsetMax;
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
     }

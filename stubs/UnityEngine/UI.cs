@@ -22,8 +22,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         /// <summary>Calls every listener; an exception is logged and the rest go on, as in Unity.</summary>
         public void Invoke()
         {
@@ -38,7 +36,7 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
-    public class EventSystem : UIBehaviour { public static EventSystem current { get { return Object.FindObjectOfType<EventSystem>(); } } }
+    public class EventSystem : UIBehaviour { }
     public class BaseInputModule : UIBehaviour { }
     public class TouchInputModule : BaseInputModule { }
     public class StandaloneInputModule : BaseInputModule { }
@@ -48,8 +46,6 @@ namespace UnityEngine.EventSystems
         public Vector2 position;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
-    public interface IEventSystemHandler { }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -91,7 +87,6 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public Type type;
-        public float fillAmount = 1f;
     }
 
     public class Font : Object { }
@@ -103,8 +98,6 @@ namespace UnityEngine.UI
         public Font font;
         public TextAnchor alignment;
         public FontStyle fontStyle;
-        public float lineSpacing = 1f;
-        public bool resizeTextForBestFit;
     }
 
     public struct ColorBlock
@@ -120,7 +113,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : UIBehaviour, IPointerEnterHandler
+    public class Selectable : UIBehaviour
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public bool interactable = true;
@@ -164,8 +157,7 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour, IRectComponent { public bool showMaskGraphic = true; }
 
-    public class BaseMeshEffect : UIBehaviour { }
-    public class Shadow : BaseMeshEffect
+    public class Shadow : UIBehaviour
     {
         public Color effectColor = new Color(0, 0, 0, 0.5f);
         public Vector2 effectDistance = new Vector2(1, -1);
@@ -174,17 +166,15 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour
     {
-        public float preferredWidth = -1, preferredHeight = -1, minWidth = -1, minHeight = -1;
+        public float preferredWidth = -1, preferredHeight = -1;
     }
 
     public class LayoutGroup : UIBehaviour, IRectComponent
     {
-        public TextAnchor childAlignment;
     }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing;
-        public bool childForceExpandWidth = true, childForceExpandHeight = true;
     }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
