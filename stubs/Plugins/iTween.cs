@@ -11,7 +11,7 @@ public class iTween : MonoBehaviour
     public enum EaseType { easeOutExpo, easeInOutQuad, linear, spring }
     public enum LoopType { none, loop, pingPong }
 
-    string type;
+    string kind, method;
     Hashtable args;
     float time = 1f, delay, elapsed;
     EaseType ease = EaseType.easeOutExpo;
@@ -58,9 +58,10 @@ public class iTween : MonoBehaviour
         string kind = method.StartsWith("move") ? "move" : method.StartsWith("rotate") ? "rotate" : method.StartsWith("scale") ? "scale"
             : method.StartsWith("color") || method == "fadeto" ? "color" : method.StartsWith("shake") ? "shake" : "value";
         foreach (var old in target.GetComponents<iTween>())
-            if (old.type.StartsWith(kind) && !old.finished) { old.finished = true; Destroy(old); }
+            if (old.kind == kind && !old.finished) { old.finished = true; Destroy(old); }
         var tw = target.AddComponent<iTween>();
-        tw.type = kind + ":" + method;
+        tw.kind = kind;
+        tw.method = method;
         tw.args = args;
         if (args.ContainsKey("time")) tw.time = Convert.ToSingle(args["time"]);
         if (args.ContainsKey("delay")) tw.delay = Convert.ToSingle(args["delay"]);
@@ -72,7 +73,7 @@ public class iTween : MonoBehaviour
 
     Vector3 Current()
     {
-        switch (type.Split(':')[0])
+        switch (kind)
         {
             case "move": case "shake": return local ? transform.localPosition : transform.position;
             case "rotate": return local ? transform.localEulerAngles : transform.eulerAngles;
@@ -82,7 +83,7 @@ public class iTween : MonoBehaviour
     }
     void Set(Vector3 v)
     {
-        switch (type.Split(':')[0])
+        switch (kind)
         {
             case "move": case "shake": if (local) transform.localPosition = v; else transform.position = v; break;
             case "rotate": if (local) transform.localEulerAngles = v; else transform.eulerAngles = v; break;
@@ -104,7 +105,6 @@ public class iTween : MonoBehaviour
     void Begin()
     {
         started = true;
-        string method = type.Split(':')[1];
         var cur = Current();
         switch (method)
         {
@@ -160,7 +160,7 @@ public class iTween : MonoBehaviour
     void Apply(float t)
     {
         float e = Ease(ease, t);
-        switch (type.Split(':')[1])
+        switch (method)
         {
             case "shakeposition":
                 if (t >= 1f) { Set(from); break; }
@@ -212,7 +212,7 @@ public class iTween : MonoBehaviour
     public static void Stop(GameObject target, bool includechildren) { Each(target, includechildren, End); }
     public static void Stop(GameObject target, string type, bool includechildren = false)
     {
-        Each(target, includechildren, tw => { if (tw.type.StartsWith(type.ToLowerInvariant())) End(tw); });
+        Each(target, includechildren, tw => { if (tw.kind == type.ToLowerInvariant()) End(tw); });
     }
     public static void Pause(GameObject target, bool includechildren) { Each(target, includechildren, tw => tw.paused = true); }
     public static void Resume(GameObject target, bool includechildren) { Each(target, includechildren, tw => tw.paused = false); }

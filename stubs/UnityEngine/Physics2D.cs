@@ -55,11 +55,12 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            if (dt <= 0) return;
+            var bodies = Object.FindObjectsOfType<Rigidbody2D>();
+            if (dt <= 0 || bodies.Length == 0) return;  // triggers only watch bodies
             var all = Object.FindObjectsOfType<Collider2D>();
             var walls = all.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null)
                 .Select(c => c.Bounds(c.transform.position)).ToArray();
-            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
+            foreach (var body in bodies)
             {
                 var col = body.GetComponent<Collider2D>();
                 body.velocity += gravity * body.gravityScale * dt;
@@ -67,7 +68,10 @@ namespace UnityEngine
                 bool solid = col != null && !col.isTrigger;
                 if (solid)
                     foreach (var w in walls)  // a wall that moved into the body lifts it onto its top
-                        if (Overlap(col.Bounds(pos), w)) pos.y = w.yMax + (pos.y - col.Bounds(pos).yMin);
+                    {
+                        var b = col.Bounds(pos);
+                        if (Overlap(b, w)) pos.y = w.yMax + (pos.y - b.yMin);
+                    }
                 var nx = new Vector2(pos.x + body.velocity.x * dt, pos.y);
                 if (solid && walls.Any(w => Overlap(col.Bounds(nx), w))) { nx = pos; body.velocity.x = 0; }
                 var ny = new Vector2(nx.x, nx.y + body.velocity.y * dt);
