@@ -32,6 +32,15 @@ public class MenuTests
         Game.Do("click レベルアップ", "wait 0.5");
         Assert.Contains("各スキルは全員で最低一個はONにしてください", Game.Screen);
         Assert.Contains("Status", Game.Screen);
+
+        // a restart from that save opens the status page, where the skill can be switched back on and the menu left
+        AC.savedata.Initialize();
+        Assert.True(AC.savedata.Load());
+        Application.LoadLevel("menu");
+        Game.Wait(1);
+        Assert.Contains("Status", Game.Screen);
+        Game.Do("click ICON_COFFEE 2", "click 終了");
+        Assert.True(Game.Until(() => Player.quit, 3));
     }
 
     [Fact]

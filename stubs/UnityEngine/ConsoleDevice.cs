@@ -97,11 +97,17 @@ namespace UnityEngine
             if (g is Image i && i.sprite != null) return i.sprite.name;
             return null;
         }
-        static IEnumerable<(Graphic graphic, string label)> Shown()
+        /// <summary>Enabled Texts and Images with a label; with sprites, enabled SpriteRenderers too (their sprite's name).</summary>
+        static IEnumerable<(Component graphic, string label)> Shown(bool sprites = false)
         {
             foreach (var go in Hierarchy())
+            {
                 foreach (var g in go.GetComponents<Graphic>())
                     if (g.enabled && Label(g) != null) yield return (g, Label(g));
+                if (sprites)
+                    foreach (var r in go.GetComponents<SpriteRenderer>())
+                        if (r.enabled && r.sprite != null) yield return (r, r.sprite.name);
+            }
         }
 
         /// <summary>Presses the N-th active Button showing the label: a Text whose nearest Button it is, or its Image's sprite name.</summary>
@@ -139,15 +145,17 @@ namespace UnityEngine
             return p + new Vector2(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
         }
 
-        /// <summary>One line for each active Text and Image, in hierarchy order, with its screen position.</summary>
+        /// <summary>One line for each active Text, Image and SpriteRenderer, in hierarchy order, with its screen position and an alpha below 1.</summary>
         public static string Screen()
         {
             var sb = new System.Text.StringBuilder();
-            foreach (var (g, label) in Shown())
+            foreach (var (g, label) in Shown(true))
             {
                 var p = ScreenPosition(g.transform);
                 var b = g.GetComponentInParent<Button>();
                 string mark = b == null ? "" : b.IsInteractable() ? " [button]" : " [disabled]";
+                float alpha = g is Graphic graphic ? graphic.color.a : ((SpriteRenderer)g).color.a;
+                if (alpha < 1) mark += string.Format(System.Globalization.CultureInfo.InvariantCulture, " alpha {0:0.##}", alpha);
                 sb.AppendLine(string.Format("{0} ({1:F0}, {2:F0}){3}", label.Replace("\n", " / "), p.x, p.y, mark));
             }
             return sb.ToString();

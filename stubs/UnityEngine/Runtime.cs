@@ -24,7 +24,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>Where saves go: the user's data folder, or what a test sets.</summary>
-        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RabbitHouse");
+        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "RabbitHouse");
         public static void LoadLevel(string name) { Player.RequestLevel(name); }
         public static void Quit() { Player.quit = true; }
     }

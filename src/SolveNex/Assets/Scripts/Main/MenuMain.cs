@@ -752,7 +752,7 @@ public class MenuMain : GameScene {
 	private void Callback(int id){
 		AC.savedata.Save();
 
-		if(previd == 0 && CheckStatusIsAllGreen() == false){
+		if(previd == 0 && id != 0 && CheckStatusIsAllGreen() == false){
 			InfoMessage.Create(InfoMessage.MessageType.ERROR,"エラー！","各スキルは全員で最低一個はONにしてください");
 			return;
 		}
