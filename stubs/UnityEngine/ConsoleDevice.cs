@@ -98,15 +98,15 @@ namespace UnityEngine
             return null;
         }
         /// <summary>Enabled Texts and Images with a label; with sprites, enabled SpriteRenderers too (their sprite's name).</summary>
-        static IEnumerable<(Component graphic, string label)> Shown(bool sprites = false)
+        static IEnumerable<(Component graphic, string label, float alpha)> Shown(bool sprites = false)
         {
             foreach (var go in Hierarchy())
             {
                 foreach (var g in go.GetComponents<Graphic>())
-                    if (g.enabled && Label(g) != null) yield return (g, Label(g));
+                    if (g.enabled && Label(g) != null) yield return (g, Label(g), g.color.a);
                 if (sprites)
                     foreach (var r in go.GetComponents<SpriteRenderer>())
-                        if (r.enabled && r.sprite != null) yield return (r, r.sprite.name);
+                        if (r.enabled && r.sprite != null) yield return (r, r.sprite.name, r.color.a);
             }
         }
 
@@ -149,12 +149,11 @@ namespace UnityEngine
         public static string Screen()
         {
             var sb = new System.Text.StringBuilder();
-            foreach (var (g, label) in Shown(true))
+            foreach (var (g, label, alpha) in Shown(true))
             {
                 var p = ScreenPosition(g.transform);
                 var b = g.GetComponentInParent<Button>();
                 string mark = b == null ? "" : b.IsInteractable() ? " [button]" : " [disabled]";
-                float alpha = g is Graphic graphic ? graphic.color.a : ((SpriteRenderer)g).color.a;
                 if (alpha < 1) mark += string.Format(System.Globalization.CultureInfo.InvariantCulture, " alpha {0:0.##}", alpha);
                 sb.AppendLine(string.Format("{0} ({1:F0}, {2:F0}){3}", label.Replace("\n", " / "), p.x, p.y, mark));
             }
