@@ -76,7 +76,7 @@ public class Savedata {
 		}
 	}
 
-	public void Save() {
+	public bool Save() {
 		Debug.Log("Save");
 		Stream stream = null;
 		try     
@@ -86,8 +86,10 @@ public class Savedata {
 			HouseSave savedata = new HouseSave();
 			savedata.Save();
 			formarter.Serialize(stream, savedata);
+			return true;
 		}catch (SystemException se){
 			Debug.Log("error in save" + se.Message);
+			return false;
 		}finally{
 			if(stream != null){
 				stream.Close();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -72,6 +73,22 @@ public class CafeTests
         OpenShop();
         AC.House.coffeecount = 0;
         Assert.True(Game.Until(() => Game.Shows("コーヒー豆不足"), 5));
+    }
+
+    [Fact]
+    public void CoffeeIsMadeFromTheLastBeansAndMissingBreadIsNotCounted()
+    {
+        OpenShop(h => { h.SetSkillflag(ChrID.COCOA, SkillTypes.MAKECOFFEE, false); h.SetSkillflag(ChrID.RIZE, SkillTypes.MAKECOFFEE, false); });
+        Behavior.WaitressMakeCoffee maker = null;
+        Assert.True(Game.Until(() => (maker = Object.FindObjectOfType<Behavior.WaitressMakeCoffee>()) != null, 60));
+        var orders = (System.Collections.IList)typeof(Behavior.Waitress).GetField("orderlist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(maker);
+        AC.House.coffeecount = orders.Count;
+        AC.House.pancount = 0;
+        foreach (var c in Object.FindObjectsOfType<data.Customer>()) c.isPan = true;
+        Assert.True(Game.Until(() => AC.House.coffeecount == 0, 5));
+        AC.House.coffeecount = 1; // a coffee drop picked up before the shop looks at its stock
+        Assert.True(Game.Until(() => Object.FindObjectsOfType<Coffee>().Length > 0, 20));
+        Assert.Equal(0, AC.House.pancount);
     }
 
     [Fact]

@@ -46,6 +46,13 @@ public class ProgressTests
         Assert.Contains("GACHA", Debug.errors[0]);
         Assert.False(Player.quit);
 
+        Game.Start("GameMainLoop", h => h.SetStageClear(1, true));
+        Game.Wait(1);
+        Game.Do("click ステージ2");
+        Assert.True(Game.Until(() => Debug.errors.Count > 0, 2));
+        Assert.Contains("ADV", Debug.errors[0]);
+        Assert.Equal(2, AC.House.stage);
+
         Game.Start("GameMainLoop");
         Game.Wait(1);
         Game.Do("click ITEM TOWER");

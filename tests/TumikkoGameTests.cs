@@ -43,6 +43,18 @@ public class TumikkoGameTests
         Finish();
         Assert.True(AC.House.tumicount[0] < 50);
         Assert.Equal(0, AC.House.TippyCount.Sum());
+
+        // a second game: its music, stopped at the end of the first, plays again
+        var console = System.Console.Out;
+        var output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        AudioSource.silent = false;
+        try
+        {
+            Application.LoadLevel("TippyWall");
+            Assert.True(Game.Until(() => output.ToString().Contains("[bgm] bgm5"), 5));
+        }
+        finally { System.Console.SetOut(console); }
     }
 
     [Fact]

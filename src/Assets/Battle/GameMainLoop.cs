@@ -92,6 +92,7 @@ public class GameMainLoop : GameScene {
 	}
 
 	private void ClickSceneButton(int id){
+		AC.House.stage = id;
 		exitmode = EXITMODE.ADV;
 
 	}

@@ -44,6 +44,7 @@ namespace Behavior
 
 			// 取得SE
 			MusicMaster.musicmaster.SE(17);
+			mark.GetComponent<Button>().interactable = false;
 
 			AC.gamecaffe.logwindow.Add("【" + GetComponent<MyChrdata>().chrname + "】経験値" + (AC.House.stage) + "P獲得",Color.clear);
 

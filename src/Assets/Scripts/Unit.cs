@@ -197,7 +197,7 @@ public class Unit2 : MonoBehaviour
 
     public void ColorFade(Color e, float time, bool isloop)
     {
-        iTween.ColorTo(gameObject, iTween.Hash("color", e, "time", time, "looptype", iTween.LoopType.loop));
+        iTween.ColorTo(gameObject, iTween.Hash("color", e, "time", time, "looptype", isloop ? iTween.LoopType.loop : iTween.LoopType.none));
     }
 
     protected virtual bool isLoopBehavior(UNITBEHAVIOR u)

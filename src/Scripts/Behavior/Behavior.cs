@@ -160,7 +160,7 @@ namespace Behavior
             yield return StartCoroutine(MainLoop());
             yield return StartCoroutine(AfterMainLoop());
             Dispose();
-            this.status = STATUS.RUN;
+            this.status = STATUS.EXIT;
             yield return null;
         }
 

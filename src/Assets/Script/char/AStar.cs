@@ -189,16 +189,16 @@ public class AStar
 		int stPos = getMazeIndex((int)st.x, (int)st.y);
 		int glPos = getMazeIndex((int)gl.x, (int)gl.y);
 
-		if (stPos < 0 || maze.Count <= stPos) {
+		if ((int)st.x < 0 || W <= (int)st.x || stPos < 0 || maze.Count <= stPos) {
 			return new List<Vector3>();
 		}
 
-		if (glPos < 0 || maze.Count <= glPos) {
+		if ((int)gl.x < 0 || W <= (int)gl.x || glPos < 0 || maze.Count <= glPos) {
 			return new List<Vector3>();
 		}
 
 
-        AStarNode stNode         = new AStarNode((int)st.x, (int)st.y, false);
+        AStarNode stNode         = maze[stPos];
         stNode.gs = 0;
         stNode.fs = stNode.gs + hs(stNode);
         goal      = gl;

@@ -98,7 +98,7 @@ namespace Behavior
 			if ( !isStart )
 				return;
 
-			bool f = false;
+			bool f = false, isHeal = false;
 			foreach( var i in GameObject.FindObjectsOfType<Character>() )
 			{
 				if ( ( transform.localPosition - i.transform.localPosition ).sqrMagnitude - 120 * 120 <= chrdata.circle * chrdata.circle / 4f )
@@ -126,8 +126,12 @@ namespace Behavior
 
 						if ( chrdata.hp != 0 )
 						{    
-							AC.House.hp += AC.House.mhp * chrdata.hp * data.Tumidata.adddeatheff();
-							AC.House.sp += AC.House.msp * chrdata.sp * data.Tumidata.adddeatheff();
+							if ( !isHeal )
+							{
+								AC.House.hp += AC.House.mhp * chrdata.hp * data.Tumidata.adddeatheff();
+								AC.House.sp += AC.House.msp * chrdata.sp * data.Tumidata.adddeatheff();
+							}
+							isHeal = true;
 							i.data.condition = data.Chrdata.Condition.HEAL;
 							f = true;
 						}

@@ -28,7 +28,7 @@ namespace Behavior
 		protected override IEnumerator	MainLoop ()
 		{
 			AC.House.coffeecount -= orderlist.Count;
-			if ( AC.House.coffeecount <= 0 )
+			if ( AC.House.coffeecount < 0 )
 				yield break;
 
 			movepos = AC.tablemanager.coffeepos;
@@ -39,10 +39,10 @@ namespace Behavior
 				Order order = i as Order;
 				AC.gamecaffe.logwindow.Add( "【" + chrdata.chrname + "】" + "コーヒーを作りました。" ,default(Color));
 				TextureList pantl = CheckAdditional( order, ref order.customerdata.isPan , AC.House.pancount , "パン" );
-				if ( pantl != TextureList.NONE )
+				if ( pantl == TextureList.JUDGEBOX_MARU )
 					AC.House.pancount--;
 				TextureList caketl = CheckAdditional( order, ref order.customerdata.isCake , AC.House.cakecount , "ケーキ" );
-				if ( caketl != TextureList.NONE )
+				if ( caketl == TextureList.JUDGEBOX_MARU )
 					AC.House.cakecount--;
 
 				Coffee coffee = Coffee.Create( order.customerdata.seatIndex , order.customerdata.isLate , pantl ,caketl );

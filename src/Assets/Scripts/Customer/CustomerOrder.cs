@@ -30,8 +30,8 @@ namespace Behavior
 			yield return null;
 
 			customer.isLate = AC.House.isLate && AddOrder(order);
-			customer.isPan = AC.House.isPan && AddOrder(order) && AC.House.pancount != 0;
-			customer.isCake = AC.House.isCake && AddOrder(order) && AC.House.cakecount != 0;;
+			customer.isPan = AC.House.isPan && AddOrder(order);
+			customer.isCake = AC.House.isCake && AddOrder(order);
 
 			DrawOrderMessage();
 

@@ -46,8 +46,8 @@ public class MusicMaster :MonoBehaviour{
 				asr.clip = list[no - 1];
 				asr.loop = true;
 				asr.Play();
-				this.pnm = no;
 			}
+			this.pnm = no;
 		}
 		
 	}

@@ -1210,7 +1210,7 @@ public class MenuMain : GameScene {
 	Galist GetRandomGacha(int id){
 		float i0 = Random.value;
 		foreach(Galist obj in (perlist)){
-			if(i0 < obj.cnt){
+			if(i0 < obj.cnt || obj == perlist[perlist.Count - 1]){
 				List<Galist> ok = galists[id].FindAll((Galist g) => {
 					return obj.rank.Equals(g.rank);
 				});
