@@ -97,6 +97,7 @@ namespace Behavior
 			isDone = true;
 			if ( !isStart )
 				return;
+			isStart = false;
 
 			bool f = false, isHeal = false;
 			foreach( var i in GameObject.FindObjectsOfType<Character>() )
