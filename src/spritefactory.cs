@@ -145,13 +145,11 @@ public class SpriteFactory : System.IDisposable{
 
 	//ScrollBarPrefabからScrollBarを生成する
 	public GameObject CreateScrollBar() {
-		GameObject scrollBar = UnityEngine.Object.Instantiate(Resources.Load("Canvas/ScrollBarObject")) as GameObject;
-		return scrollBar;
+		return UnityEngine.Object.Instantiate(Resources.Load("Canvas/ScrollBarObject")) as GameObject;
 	}
 
 	public GameObject CreateToggle() {
-		GameObject toggle = UnityEngine.Object.Instantiate(Resources.Load("Canvas/ToggleObject")) as GameObject;
-		return toggle;
+		return UnityEngine.Object.Instantiate(Resources.Load("Canvas/ToggleObject")) as GameObject;
 	}
 
 	public GameObject CreateGameObject(GameObject gameobject = null) {

@@ -33,9 +33,7 @@ public class StatusCaliculator {
 
 		}
 		
-		Result r = new Result (isHit, isCRT, tl, dmg1, dmg2, !(death == 1));
-
-		return r;
+		return new Result (isHit, isCRT, tl, dmg1, dmg2, !(death == 1));
 
 		
 	}

@@ -14,7 +14,7 @@ public class CustomerBase : Character
 		chrdata.hp = chrdata.mhp;
 
 		GameObject name = AC.spritefactory.CreateCanvasText( new Vector2( 128f, 40f), chrdata.chrname, 16 ,Color.black );
-		( name.AddComponent<Outline>() as Outline ).effectColor = Color.white;
+		name.AddComponent<Outline>().effectColor = Color.white;
 		name.transform.SetParent( transform );
 		name.transform.localPosition = new Vector2( 0f , 90f );
 	}

@@ -219,7 +219,7 @@ public class InfoMessage2 : InfoMessage{
 			var o = AC.spritefactory.CreateGameObject(null);
 			var ret = o.AddComponent<T>();
 			ret.Initialize(pushfunc,updatefunc);
-			return ret as UP;
+			return ret;
 		}
 
 		protected virtual TextureList texture{

@@ -82,7 +82,7 @@ public class MyCharacter : Character
 		
 		AC.gamecaffe.logwindow.Add( "【" + chrdata.chrname + "】" + "は[" + AC.skillmanager.Get( ChrID.HOUSE , order.order).name + "]を実行した" ,default(Color));
 
-		float offsetsp = Mathf.Clamp( (float)t.dmg2 / AC.House.mhp * 10f , 1f , 5f );
+		float offsetsp = Mathf.Clamp( t.dmg2 / AC.House.mhp * 10f , 1f , 5f );
 		AC.commandtable.Damage( offsetsp );
 
 		if ( t.isBlack )

@@ -254,7 +254,7 @@ namespace data
                 {
                     if (isPan) AC.gamecaffe.logwindow.Add("パン効果で倍増しています");
                     if (isCake) AC.gamecaffe.logwindow.Add("ケーキ効果で倍増しています");
-                    return (int)((float)_dropcount * (isPan ? 1.5f : 1f) * (isCake ? 2f : 1f)) ;
+                    return (int)(_dropcount * (isPan ? 1.5f : 1f) * (isCake ? 2f : 1f)) ;
                 }
                 else return 0;
             }
@@ -339,7 +339,7 @@ namespace data
                     MusicMaster.musicmaster.RandomDamage();
 
                     SetAngerCount(1.0f);
-                    _dropcount = (int)Mathf.Clamp((float)_dropcount * 0.7f,1f,(float)_dropcount);
+                    _dropcount = (int)Mathf.Clamp(_dropcount * 0.7f,1f,_dropcount);
                 }
 
                 if(randommessage < Time.time)
@@ -380,14 +380,12 @@ namespace data
 
         public float attack(SkillTypes type)
         {
-            float t = atklist[toIndex(type)];
-            return t;
+            return atklist[toIndex(type)];
         }
 
         public float defend(SkillTypes type)
         {
-            float t = dfdlist[toIndex(type)];
-            return t;
+            return dfdlist[toIndex(type)];
         }
 
         private int toIndex(SkillTypes s)

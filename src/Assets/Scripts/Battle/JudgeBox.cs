@@ -12,9 +12,7 @@ public class JudgeBox : MonoBehaviour {
         child.transform.localPosition = Vector3.zero;
         child.renderer.sortingOrder = 51;
         
-        JudgeBox jb = parent.AddComponent<JudgeBox>();
-        
-        return jb;
+        return parent.AddComponent<JudgeBox>();
     }
     
 

@@ -108,7 +108,7 @@ namespace Behavior
                 , "time", 1.0f));
             pointobj.SetAlphaAll(0, 1.0f);
 
-            iTween.MoveTo(gameObject, (Vector2)new Vector2(gameObject.transform.position.x, 4.5f), 0.5f);
+            iTween.MoveTo(gameObject, new Vector2(gameObject.transform.position.x, 4.5f), 0.5f);
             iTween.ColorTo(gameObject, new Color(0, 0, 0, 0), 0.5f);
 
             yield return new WaitForSeconds(1);

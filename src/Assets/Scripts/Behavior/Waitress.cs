@@ -29,7 +29,7 @@ namespace Behavior
 			{
 				orderlist = (System.Collections.IList)args[0];
 				var order = orderlist[0] as Order;
-				type = (order as Order).order;
+				type = order.order;
 				movepos = AC.tablemanager.GetSeatfolder( order.customerdata.seatIndex ).pos;
 			}
 		}
@@ -146,7 +146,7 @@ namespace Behavior
 				if ( !(orderlist[0] is Order) )
 					return 0;
 
-				data.Customer c = (orderlist[0] as Order).customerdata as data.Customer;
+				data.Customer c = (orderlist[0] as Order).customerdata;
 				if ( c == null || c.hp > 0 )
 					return 0;
 					

@@ -34,7 +34,7 @@ namespace Behavior
 			foreach( var i in orderlist )
 			{
 				Order order = i as Order;
-				GameObject g = (order.coffee as Coffee).gameObject;
+				GameObject g = order.coffee.gameObject;
 				g.transform.SetParent( transform );
 				g.transform.localPosition = new Vector3( -40f , 20f);
 			}
@@ -61,7 +61,7 @@ namespace Behavior
 				if ( o.customerdata.isCake )
 					AC.gamecaffe.logwindow.Add( "ケーキを作り直します。" ,default(Color));
 				AC.ordermanager.Add( new Order( SkillTypes.MAKECOFFEE, o.customerbase) );
-				AC.spritefactory.DestroyObject( (o.coffee as Coffee).gameObject);
+				AC.spritefactory.DestroyObject( o.coffee.gameObject);
 			}
 			isCarry = false;
 			isCanceled = true;

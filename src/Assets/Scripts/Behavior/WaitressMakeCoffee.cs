@@ -46,7 +46,7 @@ namespace Behavior
 					AC.House.cakecount--;
 
 				Coffee coffee = Coffee.Create( order.customerdata.seatIndex , order.customerdata.isLate , pantl ,caketl );
-				coffee.transform.SetParent( (Transform)AC.gamecaffe.layer1 );
+				coffee.transform.SetParent( AC.gamecaffe.layer1 );
 				coffee.transform.localPosition = GameMap.ChipToScreenPoint( AC.tablemanager.coffeepos + new Vector3( 0 , -2f ) );
 				order.customergroup.RecieveOrder( new Order(coffee.isLate ? SkillTypes.LATE : SkillTypes.CARRYITEM , order.customerbase , coffee ) );
 			}

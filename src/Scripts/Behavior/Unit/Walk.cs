@@ -112,7 +112,7 @@ namespace Behavior
             this.SetFace(2);
             for (int i = 1; i < 12; i++)
             {
-                float spd = 0.2f - ((float)i * 0.01f);
+                float spd = 0.2f - (i * 0.01f);
                 for (int x = 0; x < (1 + i / 3); x++)
                 {
                     if (walktype != WALKTYPE.BAD)

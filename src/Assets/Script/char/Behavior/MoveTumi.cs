@@ -28,8 +28,8 @@ namespace Behavior{
 
 
 			while( !isDone){
-				rigidbody2D.AddForce( new Vector2(-1,0) * (float) Random.Range(5,10));
-				rigidbody2D.AddForce( new Vector2(0,1) * (float) Random.Range(100,250));
+				rigidbody2D.AddForce( new Vector2(-1,0) * Random.Range(5,10));
+				rigidbody2D.AddForce( new Vector2(0,1) * Random.Range(100,250));
 
 				yield return new WaitForSeconds(1.0f);
 

@@ -26,7 +26,7 @@ public class MusicMaster :MonoBehaviour{
 	public static MusicMaster musicmaster
 	{
 		get{
-			return FindObjectOfType<MusicMaster>() as MusicMaster;
+			return FindObjectOfType<MusicMaster>();
 			}
 	}
 

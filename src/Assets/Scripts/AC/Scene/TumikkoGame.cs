@@ -234,8 +234,7 @@ public class TumikkoGame : GameScene
                 return TextureList.NONE;
             }
 
-            var ans = randomList[UnityEngine.Random.Range(0, list.Count)];
-            return ans;
+            return randomList[UnityEngine.Random.Range(0, list.Count)];
         }
     }
 
