@@ -28,7 +28,7 @@ public class MenuTests
         Assert.True(AC.House.GetSkillflag(ChrID.COCOA, SkillTypes.ORDER));
 
         Game.Do("click ICON_COFFEE 1", "click ICON_COFFEE 2", "click ICON_COFFEE 3", "wait 0.2");
-        Assert.Equal(new Color32(127, 127, 127, 63), (Color)Object.FindObjectsOfType<Image>().First(i => i.sprite.name == "ICON_COFFEE").color);
+        Assert.Equal(new Color32(127, 127, 127, 63), Object.FindObjectsOfType<Image>().First(i => i.sprite.name == "ICON_COFFEE").color);
         Game.Do("click レベルアップ", "wait 0.5");
         Assert.Contains("各スキルは全員で最低一個はONにしてください", Game.Screen);
         Assert.Contains("Status", Game.Screen);

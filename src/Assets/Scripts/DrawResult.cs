@@ -15,7 +15,7 @@ namespace Behavior
 		{
 			base.Initialize(func, args);
 
-			TextureList tl = (TextureList)((int)args[0]);
+			TextureList tl = (TextureList)args[0];
 			
 			dr = AC.spritefactory.CreateImage(tl,new Vector2(48,48),null);
 			dr.transform.SetParent(AC.gamecaffe.layer4.transform);

@@ -20,7 +20,7 @@ namespace Behavior
 		{
 			base.Initialize(func, args);
 
-			skillid = (SkillTypes)((int)args[0]);
+			skillid = (SkillTypes)args[0];
 			Vector3 pos = (Vector3)args[1];
 
 			int size = 32; //　画像サイズ

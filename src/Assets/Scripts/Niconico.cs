@@ -21,7 +21,7 @@ namespace Behavior
 			base.Initialize(func , args);
 
 			destroy = Time.time + 4;
-			chrid = (ChrID)((int)args[0]);
+			chrid = (ChrID)args[0];
 
 			mark = AC.spritefactory.CreateImage(TextureList.NICONICO,new Vector2(48,48),null);
 			mark.transform.SetParent(transform);

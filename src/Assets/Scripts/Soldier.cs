@@ -66,7 +66,7 @@ namespace data
 
         public static bool isMyCharacter(ChrID id)
         {
-            return (int)id >= 101 && (int)id <= 103;
+            return id >= ChrID.CHINO && id <= ChrID.RIZE;
         }
 
         IEnumerator Start()
@@ -107,7 +107,7 @@ namespace data
 
         public static bool isTumikko(ChrID id)
         {
-            return (int)id >= 201 && (int)id <= 204;
+            return id >= ChrID.TIPPY1 && id <= ChrID.TIPPY4;
         }
 
         public static bool isDeath(ChrID id)

@@ -1145,11 +1145,11 @@ public class MenuMain : GameScene {
 			string attr = "つみっこを手に入れた！ 個数:" + gl.cnt + "個";  
 			base.Initialize(InfoMessage.MessageType.ERROR,st,attr);
 
-			Image im = SpriteFactory.instance.CreateImage((TextureList)(int)System.Enum.Parse(typeof(TextureList),gl.id)).GetComponent<Image>();
+			Image im = SpriteFactory.instance.CreateImage((TextureList)System.Enum.Parse(typeof(TextureList),gl.id)).GetComponent<Image>();
 			im.transform.parent = infobase.transform;
 			im.rectTransform.anchoredPosition = new Vector2(-224,0);
 
-			switch((TextureList)(int)System.Enum.Parse(typeof(TextureList),gl.id)){
+			switch((TextureList)System.Enum.Parse(typeof(TextureList),gl.id)){
 		
 			case TextureList.TM01:
 				AC.House.tumicount[0] += (int)(gl.cnt);

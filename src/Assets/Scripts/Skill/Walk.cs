@@ -19,7 +19,7 @@ namespace Behavior
 		{
 			base.Initialize (func, args);
 
-			UNITBEHAVIOR bh = (UNITBEHAVIOR)((int)args[1]);
+			UNITBEHAVIOR bh = (UNITBEHAVIOR)args[1];
 			fc = (UpdateCallbackfunc)args[2];
 			bool b = ((bool)args[3]);
 

@@ -16,15 +16,15 @@ namespace Behavior {
 
 			TextureList t = TextureList.NONE;
 			string s = string.Empty;
-			if((int)args[0] == 101){
+			if((ChrID)args[0] == ChrID.CHINO){
 				t = TextureList.CI01;
 				s = "コーヒー\n２倍！";
 			}
-			if((int)args[0] == 102){
+			if((ChrID)args[0] == ChrID.COCOA){
 				t = TextureList.CI02;
 				s = "接客力\n倍！";
 			}
-			if((int)args[0] == 103){
+			if((ChrID)args[0] == ChrID.RIZE){
 				t = TextureList.CI03;
 				s = "運搬\n２倍！";
 			}
