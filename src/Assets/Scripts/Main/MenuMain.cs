@@ -810,7 +810,7 @@ public class MenuMain : GameScene {
 
 	bool CheckStatusIsAllGreen(){
 
-		bool chin = AC.House.GetSkillflag(ChrID.CHINO,SkillTypes.ORDER) || AC.House.GetSkillflag(ChrID.COCOA,SkillTypes.ORDER) || AC.House.GetSkillflag(ChrID.RIZE,SkillTypes.ORDER); 
+		bool order = AC.House.GetSkillflag(ChrID.CHINO,SkillTypes.ORDER) || AC.House.GetSkillflag(ChrID.COCOA,SkillTypes.ORDER) || AC.House.GetSkillflag(ChrID.RIZE,SkillTypes.ORDER); 
 		bool mako = AC.House.GetSkillflag(ChrID.CHINO,SkillTypes.MAKECOFFEE) || AC.House.GetSkillflag(ChrID.COCOA,SkillTypes.MAKECOFFEE) || AC.House.GetSkillflag(ChrID.RIZE,SkillTypes.MAKECOFFEE); 
 		bool carr = AC.House.GetSkillflag(ChrID.CHINO,SkillTypes.CARRYITEM) || AC.House.GetSkillflag(ChrID.COCOA,SkillTypes.CARRYITEM) || AC.House.GetSkillflag(ChrID.RIZE,SkillTypes.CARRYITEM); 
 		bool cash = AC.House.GetSkillflag(ChrID.CHINO,SkillTypes.CASHER) || AC.House.GetSkillflag(ChrID.COCOA,SkillTypes.CASHER) || AC.House.GetSkillflag(ChrID.RIZE,SkillTypes.CASHER); 
@@ -820,7 +820,7 @@ public class MenuMain : GameScene {
 			late = true;
 		}
 
-		return chin && mako && carr && cash && late;
+		return order && mako && carr && cash && late;
 	}
 	
 	/// <summary>

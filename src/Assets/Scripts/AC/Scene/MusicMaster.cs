@@ -4,7 +4,7 @@ using UnityEngine;
 /// 音楽再生
 /// </summary>
 public class MusicMaster :MonoBehaviour{
-	int pnm = 0;
+	int playno = 0;
 
 	AudioSource asr;
 
@@ -38,7 +38,7 @@ public class MusicMaster :MonoBehaviour{
 	public void Play(int no)
 	{
 		
-		if (this.pnm != no)
+		if (this.playno != no)
 		{
 			asr.Stop();
 			if (no >= 1)
@@ -47,7 +47,7 @@ public class MusicMaster :MonoBehaviour{
 				asr.loop = true;
 				asr.Play();
 			}
-			this.pnm = no;
+			this.playno = no;
 		}
 		
 	}
