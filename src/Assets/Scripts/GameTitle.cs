@@ -106,18 +106,18 @@ public class GameTitle : GameScene
 
 	protected override void Dispose()
 	{
-        var bgo = base.gameObject.GetComponentInChildren<Behavior.TumiEmitter>();
+        var bgo = gameObject.GetComponentInChildren<Behavior.TumiEmitter>();
         bgo.Dispose();
         Destroy(bgo);
         base.Dispose();
         switch (mode)
         {
-            case 0://trial
+            case MODE_TRIAL://trial
                 Application.LoadLevel("menu");
                 break;
             case 1://blog
                 break;
-            case 2://end
+            case MODE_EXIT://end
                 Application.Quit();
                 break;
         }

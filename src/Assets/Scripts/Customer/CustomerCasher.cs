@@ -13,7 +13,7 @@ namespace Behavior
 			SetIcon(SkillTypes.CASHER);
 			DrawResult(order.result);
 
-			Add(base.gameObject,SkillTypes.EMPTY,null,null); // エンプティへ（退場）
+			Add(gameObject,SkillTypes.EMPTY,null,null); // エンプティへ（退場）
 
 			yield return null;
 			
