@@ -6,7 +6,7 @@ namespace Behavior{
 		protected override void Initialize( callback func, params object[] args){
        		base.Initialize(func,args);
     		
-    		TextureList tex = ( TextureList)((int) TextureList.TK01 + (int) args[0]);
+    		TextureList tex = TextureList.TK01 + (int) args[0];
     		float scale = (float) args[1];
 
 
